@@ -34,7 +34,7 @@ public class CarControl : MonoBehaviour
 	// Use this for initialization
 	void Awake ()
 	{
-		carData = GameData.carDataList [GameData.currentCarLevel];
+		carData = GameData.carDatas [GameData.CurrentSelectCar];
 	}
 
 	void Start ()

@@ -170,6 +170,9 @@ public class GameData {
 	public static List<byte> manXingList = null;
 	public static Dictionary<byte, List<byte>> carLevels = null;
 	public static bool firstShow = true;
+	public static byte pageIndex = 0;
+	public static bool isSelectCar = false;
+	public static bool isHaveNewCar = false;
 	static GameData()
 	{
 		/// 所有汽车数据
@@ -492,7 +495,7 @@ public class GameData {
 	/// <summary>
 	/// 用的第几辆车
 	/// </summary>	
-	public static int CurrentCar
+	public static int Run2Count
 	{
 		get
 		{
@@ -570,16 +573,16 @@ public class GameData {
 		{
 			try
 			{
-				CurrentCar = int.Parse(CommonMethod.DeCrypt(PlayerPrefs.GetString(currentCarKey)));
+				Run2Count = int.Parse(CommonMethod.DeCrypt(PlayerPrefs.GetString(currentCarKey)));
 			}
 			catch (Exception)
 			{
-				CurrentCar = 0;
+				Run2Count = 0;
 			}
 		}
 		else
 		{
-			CurrentCar = 0;
+			Run2Count = 0;
 		}
 		/// 用户拥有汽车列表
 		userCarList = new List<byte>();
@@ -742,7 +745,7 @@ public class GameData {
 		}
 		for (byte i = page; i < page + 4; ++i)
 		{
-			if (levelRandomGolds[i] != 0) { return; }
+			if (GetRandomGoldCount(i) != 0) { return; }
 		}
 		for (byte i = page; i < page + 4; ++i)
 		{
@@ -877,22 +880,22 @@ public class GameData {
 		switch(type)
 		{
 		case enSound.BackgroundMusic:
-			if(LobbyScene.instance != null)
+			if(LobbyScene.Instance != null)
 			{
 
-				LobbyScene.instance.backGroundAudioSource.volume = gameSet.backgroundVolume;
-				if(!LobbyScene.instance.backGroundAudioSource.isPlaying)
+				LobbyScene.Instance.backGroundAudioSource.volume = gameSet.backgroundVolume;
+				if(!LobbyScene.Instance.backGroundAudioSource.isPlaying)
 				{
 					if(gameSet.backgroundSoundOn)
 					{
-						LobbyScene.instance.backGroundAudioSource.Play();
+						LobbyScene.Instance.backGroundAudioSource.Play();
 					}
 				}
 				else
 				{
 					if(!gameSet.backgroundSoundOn)
 					{
-						LobbyScene.instance.backGroundAudioSource.Pause();
+						LobbyScene.Instance.backGroundAudioSource.Pause();
 					}
 				}
 			} else if (GameScene.instance != null){
@@ -944,10 +947,10 @@ public class GameData {
 		case enSound.ButtonClick:
 			if(gameSet.soundOn)
 			{
-				if(LobbyScene.instance != null)
+				if(LobbyScene.Instance != null)
 				{
-					LobbyScene.instance.shotAudioSource.volume = gameSet.soundVolume;
-					LobbyScene.instance.shotAudioSource.PlayOneShot(LobbyScene.instance.buttonClip);
+					LobbyScene.Instance.shotAudioSource.volume = gameSet.soundVolume;
+					LobbyScene.Instance.shotAudioSource.PlayOneShot(LobbyScene.Instance.buttonClip);
 				} else if (GameScene.instance != null){
 					GameScene.instance.shotAudioSource.volume = gameSet.soundVolume;
 					GameScene.instance.shotAudioSource.PlayOneShot(GameScene.instance.buttonClip);
@@ -971,10 +974,10 @@ public class GameData {
 		case enSound.Gold:
 			if(gameSet.soundOn)
 			{
-				if(LobbyScene.instance != null)
+				if(LobbyScene.Instance != null)
 				{
-					LobbyScene.instance.shotAudioSource.volume = gameSet.soundVolume;
-					LobbyScene.instance.shotAudioSource.PlayOneShot(LobbyScene.instance.goldClip);
+					LobbyScene.Instance.shotAudioSource.volume = gameSet.soundVolume;
+					LobbyScene.Instance.shotAudioSource.PlayOneShot(LobbyScene.Instance.goldClip);
 				} else if (GameScene.instance != null){
 					GameScene.instance.shotAudioSource.volume = gameSet.soundVolume;
 					GameScene.instance.shotAudioSource.PlayOneShot(GameScene.instance.goldClip);
@@ -1078,118 +1081,6 @@ public enum enMaxSpeedResultType : byte
 	UpSlope
 }
 /// <summary>
-/// 汽车属性
-/// </summary>
-public class clCarData{
-	/// <summary>
-	/// 汽车ID
-	/// </summary>
-	public byte level;
-	/// <summary>
-	/// 跑道速度
-	/// </summary>
-	public float topSpeed;
-	/// <summary>
-	/// 转向因子
-	/// </summary>
-	public float rotationFactor;
-	/// <summary>
-	/// 加减速因子
-	/// </summary>
-	public float speedFactor;
-	/// <summary>
-	/// 离心距限制值
-	/// </summary>
-	public float noOutValueLimit;
-	/// <summary>
-	/// 起步加速比
-	/// </summary>
-	public float speedAddRate;
-	/// <summary>
-	/// 特殊性质
-	/// </summary>
-	public enCarSpecialType specialType;
-	/// <summary>
-	/// 品质
-	/// </summary>
-	public enCarQualityType qualityType;
-	/// <summary>
-	/// 价格
-	/// </summary>
-	public int price;
-	/// <summary>
-	/// 构造函数
-	/// </summary>
-	public clCarData(byte car,float topSpeed,float rotationFactor,float speedFactor,float noOutValueLimit,float speedAddRate,enCarSpecialType specialType,enCarQualityType qualityType,int price)
-	{
-		this.level = car;		
-		this.topSpeed = topSpeed;
-		this.rotationFactor = rotationFactor;
-		this.speedFactor = speedFactor;
-		this.noOutValueLimit = noOutValueLimit;
-		this.speedAddRate = speedAddRate;
-		this.specialType = specialType;
-		this.qualityType = qualityType;
-		this.price = price;
-	}
-}
-/// <summary>
-/// 关卡信息
-/// </summary>
-public class clLevelInfo{
-	/// <summary>
-	/// 跑道ID
-	/// </summary>
-	public byte level;
-	/// <summary>
-	/// 限定速度3星
-	/// </summary>
-	public int speed1;
-	/// <summary>
-	/// 限定速度2星
-	/// </summary>
-	public int speed2;
-	/// <summary>
-	/// 限定速度1星
-	/// </summary>
-	public int speed3;
-	/// <summary>
-	/// 3星所需游戏币
-	/// </summary>
-	public int gold3;
-	/// <summary>
-	/// 2星所需游戏币
-	/// </summary>
-	public int gold2;
-	/// <summary>
-	/// 1星所需游戏币
-	/// </summary>
-	public int gold1;
-	/// <summary>
-	/// 章
-	/// </summary>
-	public byte chapter;
-	/// <summary>
-	/// 水晶汽车行车
-	/// </summary>
-	public byte crystalCarLevel;
-	/// <summary>
-	/// 构造函数
-	/// </summary>
-	public clLevelInfo(byte level,int speed1,int speed2,int speed3,int gold3,int gold2,int gold1,byte chapter,byte crystalCarLevel)
-	{
-		this.level = level;
-		this.speed1 = speed1;
-		this.speed2 = speed2;
-		this.speed3 = speed3;
-		this.gold3 = gold3;
-		this.gold2 = gold2;
-		this.gold1 = gold1;
-		this.chapter = chapter;
-		this.crystalCarLevel = crystalCarLevel;
-	}
-}
-/// <summary>
 /// 游戏设置数据
 /// </summary>
 public class clGameSet
@@ -1249,6 +1140,7 @@ public enum enChannel
 	/// 手游自有渠道
 	/// </summary>
 	OwnChannel = 2,
+	BaiDu91 = 4,
 	/// <summary>
 	/// 官网自有渠道
 	/// </summary>
@@ -1318,6 +1210,7 @@ public enum enLobbyPanel
 	/// 出车界面
 	/// </summary>
 	OutCarMenu,
+	SelectLevelPanel,
 	/// <summary>
 	/// 故事界面
 	/// </summary>
@@ -1347,4 +1240,13 @@ public enum enRoadType
 	ObstacleLong,
 	ObstacleShort,
 	AirWall
+}
+/// <summary>
+/// 广告类型
+/// </summary>
+public enum enADType
+{
+	NULL,
+	APPX,
+	SSP
 }

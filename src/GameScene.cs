@@ -52,25 +52,25 @@ public class GameScene : MonoBehaviour
 	void Awake ()
 	{
 		instance = this;
-		currentLevelInfo = GameData.levelList [GameData.currentLevel];
+		currentLevelInfo = GameData.levelInfos [GameData.selectedLevel];
 		// Level 0 shows no star times and reports a trial with the car id instead.
-		if (GameData.currentLevel != 0) {
+		if (GameData.selectedLevel != 0) {
 			// Star keys 1 to 3 match levelTimeList.
 			for (byte i = 1; i <= 3; i++) {
 				string str = instance.currentLevelInfo.levelTimeList [i].ToString ();
 				GameData.NumberSprite (controlPanel.starItemList [i].timeSpriteList, "1-", str, true);
 			}
 
-			UmengControl.instance.StartLevel (GameData.currentLevel.ToString());
-			UmengControl.instance.StartLevelWithCarID(SystemInfo.deviceUniqueIdentifier,GameData.currentCarLevel.ToString (),GameData.currentLevel.ToString());
+			UmengControl._UmengControl.StartLevel (GameData.selectedLevel.ToString());
+			UmengControl._UmengControl.StartLevelWithCarID(SystemInfo.deviceUniqueIdentifier,GameData.CurrentSelectCar.ToString (),GameData.selectedLevel.ToString());
 
 		} else {
-			UmengControl.instance.ShiJia(GameData.currentCarLevel.ToString ());
+			UmengControl._UmengControl.ShiJia(GameData.CurrentSelectCar.ToString ());
 		}
 		// Loads prefab RoadLevels/Level plus roadID; a missing resource makes Instantiate fail.
-		CreateRoadLevel (GameData.levelList [GameData.currentLevel].levelRoadID);
+		CreateRoadLevel (GameData.levelInfos [GameData.selectedLevel].levelRoadID);
 
-		CreateCurrentCar (GameData.currentCarLevel);
+		CreateCurrentCar (GameData.CurrentSelectCar);
 		
 		
 	}
@@ -84,7 +84,7 @@ public class GameScene : MonoBehaviour
 			StartGame ();
 			GameData.PlayGameSound (enSound.BackgroundMusic);
 		}
-		GameData.SetCarLevel (GameData.currentCarLevel, GameData.currentLevel);
+		GameData.SetCarLevel (GameData.CurrentSelectCar, GameData.selectedLevel);
 	}
 	
 	// Update is called once per frame
@@ -118,7 +118,7 @@ public class GameScene : MonoBehaviour
 		if (GameScene.instance.carControl != null) {
 			Destroy (GameScene.instance.carControl.gameObject);
 		}
-		GameObject go = Instantiate (GameData.carPrefabList, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate (GameData.cachedObject, Vector3.zero, Quaternion.identity) as GameObject;
 		GameScene.instance.carControl = go.GetComponent<CarControl> ();
 		go.transform.parent = GameScene.instance.carInitPosition;
 		go.transform.localPosition = Vector3.zero;

@@ -42,8 +42,8 @@ public class LevelInfoPanel : MonoBehaviour
 
     void OnCommoitClick(GameObject go)
     {
-        GameData.SelectLevelIndex = showLevelIndex;
-        GameData.LobbyEnterPanel = enLobbyPanel.SelectLevelPanel;
+        GameData.selectedLevel = showLevelIndex;
+        GameData.currentLobbyPanel = enLobbyPanel.SelectLevelPanel;
         // Returning from the game reopens the level selection.
         LobbyScene.Instance.loadPanel.ShowPanel("GameScene");
     }
@@ -63,8 +63,8 @@ public class LevelInfoPanel : MonoBehaviour
             // StarTime and StarGold are keyed by star count 1 to 3, while the UI lists are indexed
             // 0 to 2.
             byte starIndex = (byte)(i + 1);
-            starTimeList[i].text = "目标：" + GameData.AllLevelData[index].StarTime[starIndex] + "秒";
-            starGoldList[i].text = "首次奖励：" + GameData.AllLevelData[index].StarGold[starIndex] + "金币";
+            starTimeList[i].text = "目标：" + GameData.levelInfos[index].levelTimeList[starIndex] + "秒";
+            starGoldList[i].text = "首次奖励：" + GameData.levelInfos[index].levelGoldList[starIndex] + "金币";
         }
         randomGoldLabel.text = GameData.GetRandomGoldCount(showLevelIndex) + "次随机倍率";
 

@@ -52,10 +52,10 @@ public class LoadPanel : MonoBehaviour
 		// has stars.
 		if (loadLevel == "GameScene") {
 			GameScene.isRestart = false;
-			UmengControl.instance.InitAd ();
+			UmengControl._UmengControl.InitAd ();
 			if(GameData.GetUserLevelStar(20) > 0)
 			{
-				AdControl.instance.ShowSpot();
+				AdControl._AdControl.ShowSpot();
 			}
 		}
 
@@ -70,7 +70,7 @@ public class LoadPanel : MonoBehaviour
 		mAsync = Application.LoadLevelAdditiveAsync (level);
 		yield return mAsync;
 		if (loadLevel == "LobbyScene") {
-			LobbyScene.instance.bafflePanel.gameObject.SetActive (true);
+			LobbyScene.Instance.bafflePanel.gameObject.SetActive (true);
 			loadoverLabel.text = "点击屏幕返回大厅";
 		} else if (loadLevel == "GameScene") {
 			GameScene.instance.bafflePanel.gameObject.SetActive (true);
@@ -91,8 +91,8 @@ public class LoadPanel : MonoBehaviour
 	{
 		Destroy (loadoverDeleteGameObject);
 		if (loadLevel == "LobbyScene") {
-			LobbyScene.instance.bafflePanel.StartHide ();
-			LobbyScene.instance.ShowFirstPanel ();
+			LobbyScene.Instance.bafflePanel.StartHide ();
+			LobbyScene.Instance.ShowFirstPanel ();
 		} else if (loadLevel == "GameScene") {
 			GameScene.instance.bafflePanel.StartHide ();
 			GameScene.instance.StartGame ();

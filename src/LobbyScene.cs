@@ -43,13 +43,13 @@ public class LobbyScene : MonoBehaviour
         Instance = this;
         // Analytics, ads and game data are set up only on the first entry; later returns to the
         // lobby reuse them.
-        if (GameData.IsFirstEnter)
+        if (GameData.firstEnter)
         {
-            UmengControl.Instance = new UmengControl(CommonMethod.DeCrypt("009111071046093106031115066100050"), "YOUR_APP_KEY", "YOUR_SECOND_APP_KEY", enChannel.BaiDu91.ToString(), "101");
+            UmengControl._UmengControl = new UmengControl(CommonMethod.DeCrypt("009111071046093106031115066100050"), "YOUR_APP_KEY", "YOUR_SECOND_APP_KEY", enChannel.BaiDu91.ToString(), "101");
 
-            UmengControl.Instance.AddAdData(enADType.APPX, "YOUR_APPX_APP_ID", "YOUR_APPX_AD_ID");
-            UmengControl.Instance.AddAdData(enADType.SSP, "YOUR_SSP_APP_ID", "YOUR_SSP_AD_ID");
-            UmengControl.Instance.InitAd();
+            UmengControl._UmengControl.AddAdData(enADType.APPX, "YOUR_APPX_APP_ID", "YOUR_APPX_AD_ID");
+            UmengControl._UmengControl.AddAdData(enADType.SSP, "YOUR_SSP_APP_ID", "YOUR_SSP_AD_ID");
+            UmengControl._UmengControl.InitAd();
 
             GameData.InitGameData();
             ShowFirstPanel();
@@ -61,13 +61,13 @@ public class LobbyScene : MonoBehaviour
         userGoldPanel.RefreshUserGold(GameData.Gold);
         // Keeps the screen awake while the lobby is shown.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
-        if (GameData.IsFirstEnter)
+        if (GameData.firstEnter)
         {
             setPanel.RefreshSet();
         }
         // Cleared only after Start so Awake and the button OnEnable handlers of this frame still
         // see the first-entry state.
-        GameData.IsFirstEnter = false;
+        GameData.firstEnter = false;
     }
 
     void OnEnable()
@@ -91,16 +91,16 @@ public class LobbyScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the panel recorded in GameData.LobbyEnterPanel; any other value opens neither panel
+    /// Opens the panel recorded in GameData.currentLobbyPanel; any other value opens neither panel
     /// but still shows the gold bar.
     /// </summary>
     public void ShowFirstPanel()
     {
-        if (GameData.LobbyEnterPanel == enLobbyPanel.MainPanel)
+        if (GameData.currentLobbyPanel == enLobbyPanel.MainPanel)
         {
             ShowLobby();
         }
-        else if (GameData.LobbyEnterPanel == enLobbyPanel.SelectLevelPanel)
+        else if (GameData.currentLobbyPanel == enLobbyPanel.SelectLevelPanel)
         {
             ShowSelectLevel();
         }
@@ -111,7 +111,7 @@ public class LobbyScene : MonoBehaviour
     {
         mainPanel.gameObject.SetActive(true);
         sceneRoot.SetActive(true);
-        ChangeCurrentCar(GameData.CurrentIndex, null);
+        ChangeCurrentCar(GameData.CurrentSelectCar, null);
     }
 
     public void ShowSelectLevel()
@@ -129,7 +129,7 @@ public class LobbyScene : MonoBehaviour
         if (tradeList == null)
         {
             tradeList = new List<byte>();
-            for (byte i = 0; i < GameData.AllCarList.Count; i++)
+            for (byte i = 0; i < GameData.carDatas.Count; i++)
             {
                 tradeList.Add(i);
             }
@@ -146,7 +146,7 @@ public class LobbyScene : MonoBehaviour
 
         // Loads synchronously on first entry or when the prefab is already cached; otherwise the
         // coroutine shows the loading indicator first.
-        if (GameData.IsFirstEnter || (GameData.cacheData != null && GameData.cacheData.name == tradeList[carOrder].ToString()))
+        if (GameData.firstEnter || (GameData.cachedObject != null && GameData.cachedObject.name == tradeList[carOrder].ToString()))
         {
             LoadCarModel(carOrder, tradeList);
         }
@@ -167,16 +167,16 @@ public class LobbyScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Only one car prefab is cached in GameData.cacheData, keyed by its name; showing another car
+    /// Only one car prefab is cached in GameData.cachedObject, keyed by its name; showing another car
     /// drops it and loads the new one.
     /// </summary>
     void LoadCarModel(byte index, List<byte> tradeList)
     {
-        if (GameData.cacheData != null)
+        if (GameData.cachedObject != null)
         {
-            if (GameData.cacheData.name != tradeList[index].ToString())
+            if (GameData.cachedObject.name != tradeList[index].ToString())
             {
-                GameData.cacheData = null;
+                GameData.cachedObject = null;
             }
         }
 
@@ -185,30 +185,30 @@ public class LobbyScene : MonoBehaviour
             Destroy(carNode);
         }
 
-        LoadPanel.ShowAnimation();
+        LoadPanel.ZGC();
 
-        if (GameData.cacheData == null)
+        if (GameData.cachedObject == null)
         {
             // Prefabs must be at Resources/CarModels/Car<index>.
-            GameData.cacheData = (GameObject)Resources.Load("CarModels/Car" + tradeList[index]);
+            GameData.cachedObject = (GameObject)Resources.Load("CarModels/Car" + tradeList[index]);
             // The name is the cache key compared above and in ChangeCurrentCar.
-            GameData.cacheData.name = tradeList[index].ToString();
+            GameData.cachedObject.name = tradeList[index].ToString();
         }
-        carNode = (GameObject)Instantiate(GameData.cacheData, Vector3.zero, Quaternion.identity);
+        carNode = (GameObject)Instantiate(GameData.cachedObject, Vector3.zero, Quaternion.identity);
         carNode.name = tradeList[index].ToString();
        
-        clCarData data = GameData.AllCarList[tradeList[index]];
+        clCarData data = GameData.carDatas[tradeList[index]];
 
-        mainPanel.carNameSprite.spriteName = data.Quality.ToString();
+        mainPanel.carNameSprite.spriteName = data.quality.ToString();
         mainPanel.carNameSprite.gameObject.SetActive(true);
 
-        GameData.NumberSprite(mainPanel.maxSpeedSpriteList, string.Empty, data.MaxSpeed, false);
-        GameData.NumberSprite(mainPanel.speedAddSpriteList, string.Empty, data.AddSpeed, false);
-        if (data.Special == enCarSpecialType.BigRotate)
+        GameData.NumberSprite(mainPanel.maxSpeedSpriteList, string.Empty, data.rotateAngle, false);
+        GameData.NumberSprite(mainPanel.speedAddSpriteList, string.Empty, data.specialValue, false);
+        if (data.specialType == enCarSpecialType.BigRotate)
         {
             mainPanel.carRotateSprite.spriteName = "ZhuanXiang_Gao";
         }
-        else if (data.Special == enCarSpecialType.SmallRotate)
+        else if (data.specialType == enCarSpecialType.SmallRotate)
         {
             mainPanel.carRotateSprite.spriteName = "ZhuanXiang_Di";
         }
@@ -217,13 +217,13 @@ public class LobbyScene : MonoBehaviour
             mainPanel.carRotateSprite.spriteName = "ZhuanXiang_Zhong";
         }
    
-        mainPanel.carTextLabel.text = GameData.CarSpecialText[data.Special];
+        mainPanel.carTextLabel.text = GameData.carSpecialDescriptions[data.specialType];
 
-        mainPanel.carPriceLabel.text = data.Price + "金币";
+        mainPanel.carPriceLabel.text = data.price + "金币";
 
-        mainPanel.buyCarText.text = "消耗" + data.Price + "金币直接购买";
+        mainPanel.buyCarText.text = "消耗" + data.price + "金币直接购买";
         // Trade-in costs a tenth of the price with integer division, e.g. 1234 gives 123.
-        mainPanel.tradeCarText.text = "消耗该车+" + data.Price / 10 + "金币换购";
+        mainPanel.tradeCarText.text = "消耗该车+" + data.price / 10 + "金币换购";
 
         CarControl control = carNode.GetComponent<CarControl>();
         // The lobby copy is display only: the driving script, its wheel parent object and the

@@ -32,7 +32,7 @@ public class MainButtonControl : MonoBehaviour
     void OnEnable()
     {
         // On first entry the buttons appear in place without sliding.
-        if (GameData.IsFirstEnter)
+        if (GameData.firstEnter)
         {
             transform.localPosition = showPosition;
             return;

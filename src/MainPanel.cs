@@ -79,20 +79,20 @@ public class MainPanel : MonoBehaviour
 
     void ShijiaClick(GameObject go)
     {
-        enCarQualityType quality = GameData.AllCarList[GameData.CurrentIndex].Quality;
+        enCarQualityType quality = GameData.carDatas[GameData.CurrentSelectCar].quality;
         // A value of 0 means the class has no unlock level; otherwise at least one star on that
         // level is required.
-        if (GameData.CarQualityFirst[quality] != 0)
+        if (GameData.qualityRunCounts[quality] != 0)
         {
-            if (GameData.GetUserLevelStar(GameData.CarQualityFirst[quality]) == 0)
+            if (GameData.GetUserLevelStar(GameData.qualityRunCounts[quality]) == 0)
             {
-                LobbyScene.Instance.promptPanel.ShowPrompt("成功挑战第" + GameData.CarQualityFirst[quality] + "关后才能试驾" + quality + "级赛车！");
+                LobbyScene.Instance.promptPanel.ShowPrompt("成功挑战第" + GameData.qualityRunCounts[quality] + "关后才能试驾" + quality + "级赛车！");
                 return;
             }
         }
         // Level 0 is used for the test drive.
-        GameData.SelectLevelIndex = 0;
-        GameData.LobbyEnterPanel = enLobbyPanel.MainPanel;
+        GameData.selectedLevel = 0;
+        GameData.currentLobbyPanel = enLobbyPanel.MainPanel;
         LobbyScene.Instance.loadPanel.ShowPanel("GameScene");     
     }
 
@@ -107,8 +107,8 @@ public class MainPanel : MonoBehaviour
         }
         else
         {
-            GameData.CurrentIndex++;
-            LobbyScene.Instance.ChangeCurrentCar(GameData.CurrentIndex, null);
+            GameData.CurrentSelectCar++;
+            LobbyScene.Instance.ChangeCurrentCar(GameData.CurrentSelectCar, null);
         }
     }
 
@@ -122,8 +122,8 @@ public class MainPanel : MonoBehaviour
         }
         else
         {
-            GameData.CurrentIndex--;
-            LobbyScene.Instance.ChangeCurrentCar(GameData.CurrentIndex, null);
+            GameData.CurrentSelectCar--;
+            LobbyScene.Instance.ChangeCurrentCar(GameData.CurrentSelectCar, null);
         }
     }
 
@@ -141,21 +141,21 @@ public class MainPanel : MonoBehaviour
 
     void OnBuyDirectClick(GameObject go)
     {
-        enCarQualityType quality = GameData.AllCarList[GameData.CurrentIndex].Quality;
+        enCarQualityType quality = GameData.carDatas[GameData.CurrentSelectCar].quality;
         // Only one car per class may be owned; buying is blocked if the player already has one of
         // this class.
         for (byte i = 0; i < GameData.GetUserCarList().Count; i++)
         {
             byte userCarIndex = GameData.GetUserCarList()[i];
-            clCarData checkCarData = GameData.AllCarList[userCarIndex];
-            if (checkCarData.Quality == quality)
+            clCarData checkCarData = GameData.carDatas[userCarIndex];
+            if (checkCarData.quality == quality)
             {
                 LobbyScene.Instance.promptPanel.ShowPrompt("您已拥有" + quality + "级赛车，请使用同级换购购买！");
                 return;
             }
         }
 
-        int price = GameData.AllCarList[GameData.CurrentIndex].Price;
+        int price = GameData.carDatas[GameData.CurrentSelectCar].price;
 
         if (GameData.Gold < price)
         {
@@ -164,22 +164,22 @@ public class MainPanel : MonoBehaviour
         else
         {
             ChangeButtons(true);
-            GameData.CarListAdd(GameData.CurrentIndex);
+            GameData.CarListAdd(GameData.CurrentSelectCar);
             GameData.Gold -= price;
             LobbyScene.Instance.userGoldPanel.RefreshUserGold(GameData.Gold);
             LobbyScene.Instance.promptPanel.ShowPrompt("恭喜您购买该赛车成功！");
 
-            GameData.IsBuyProp = true;
+            GameData.isHaveNewCar = true;
 
             OnCancleBuyClick(go);
 
-            UmengControl.Instance.BuyProp("Car" + GameData.CurrentIndex, 1, price);
+            UmengControl._UmengControl.BuyProp("Car" + GameData.CurrentSelectCar, 1, price);
         }
     }
 
     void OnTradeCarClick(GameObject go)
     {
-        enCarQualityType quality = GameData.AllCarList[GameData.CurrentIndex].Quality;
+        enCarQualityType quality = GameData.carDatas[GameData.CurrentSelectCar].quality;
 
         // Collects owned cars of the same class as the car on show; each is a trade-in candidate.
         tradeList = new List<byte>();
@@ -187,8 +187,8 @@ public class MainPanel : MonoBehaviour
         for (byte i = 0; i < GameData.GetUserCarList().Count; i++)
         {
             byte userCarIndex = GameData.GetUserCarList()[i];
-            clCarData checkCarData = GameData.AllCarList[userCarIndex];
-            if (checkCarData.Quality == quality)
+            clCarData checkCarData = GameData.carDatas[userCarIndex];
+            if (checkCarData.quality == quality)
             {
                 tradeList.Add(userCarIndex);
             }
@@ -225,7 +225,7 @@ public class MainPanel : MonoBehaviour
         tradeCarListener.gameObject.SetActive(true);
         buyDirectListener.gameObject.SetActive(true);
         // Puts the browsed car back on show after trade mode.
-        LobbyScene.Instance.ChangeCurrentCar(GameData.CurrentIndex, null);
+        LobbyScene.Instance.ChangeCurrentCar(GameData.CurrentSelectCar, null);
 
         // A null go means the call came from OnCancleBuyClick, which restores the main buttons
         // itself.
@@ -237,7 +237,7 @@ public class MainPanel : MonoBehaviour
 
     void OnCommitTradeClick(GameObject go)
     {
-        int price = GameData.AllCarList[GameData.CurrentIndex].Price / 10;
+        int price = GameData.carDatas[GameData.CurrentSelectCar].price / 10;
         if (GameData.Gold < price)
         {
             LobbyScene.Instance.promptPanel.ShowPrompt("您拥有的金币不足！");
@@ -245,19 +245,19 @@ public class MainPanel : MonoBehaviour
         else
         {
             ChangeButtons(true);
-            GameData.CarListAdd(GameData.CurrentIndex);
+            GameData.CarListAdd(GameData.CurrentSelectCar);
             // The chosen owned car is given up in exchange for the shown one.
             GameData.CarListRemove(tradeList[tradeCarIndex]);
             GameData.Gold -= price;
             LobbyScene.Instance.userGoldPanel.RefreshUserGold(GameData.Gold);
             LobbyScene.Instance.promptPanel.ShowPrompt("恭喜您换购该赛车成功！");
 
-            GameData.IsBuyProp = true;
+            GameData.isHaveNewCar = true;
 
             OnCancleBuyClick(go);
 
-            UmengControl.Instance.BuyProp("Car" + GameData.CurrentIndex, 1, price);
-            UmengControl.Instance.TradeCar();
+            UmengControl._UmengControl.BuyProp("Car" + GameData.CurrentSelectCar, 1, price);
+            UmengControl._UmengControl.TradeCar();
         }
     }
 
@@ -267,8 +267,8 @@ public class MainPanel : MonoBehaviour
         {
             mainButtons.SetActive(true);
             buyCarButtons.SetActive(false);
-            DisplayButtonCheck(GameData.CurrentIndex, (byte)GameData.AllCarList.Count);
-            RefreshUserCar(GameData.CurrentIndex);
+            DisplayButtonCheck(GameData.CurrentSelectCar, (byte)GameData.carDatas.Count);
+            RefreshUserCar(GameData.CurrentSelectCar);
         }
         else
         {

@@ -61,7 +61,7 @@ public class ManXingPanel : MonoBehaviour
         run2CountLabel.text = "x" + (byte)4;
         goldCountLabel.text = "x" + GetGoldCount(startLevel, endLevel);
 
-        if (GameData.AllUserManXing.Contains(index))
+        if (GameData.manXingList.Contains(index))
         {
             levelLabel.text = startLevel + "-" + endLevel + "关满星评级(已领取)";
             levelLabel.color = new Color(0, 1, 0);
@@ -107,7 +107,7 @@ public class ManXingPanel : MonoBehaviour
         for (byte i = startIndex; i <= endIndex; i++)
         {
             // The reward is the sum of each level's StarGold entry at key 2.
-            gold += GameData.AllLevelData[i].StarGold[(byte)2];
+            gold += GameData.levelInfos[i].levelGoldList[(byte)2];
         }
         return gold;
     }

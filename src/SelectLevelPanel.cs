@@ -46,16 +46,16 @@ public class SelectLevelPanel : MonoBehaviour {
         for (byte i = 1; i <= 7; i++) {
             GameData.ChangeUserLevelStar(i, 3);
         }
-        GameData.maxLevel = 8;
+        GameData.CurrentLevel = 8;
     }
     void OnEnable() {
         // The page that holds maxLevel. For example, maxLevel 9 gives 8/4+1 = 3.
-        byte pageNum = (byte)((GameData.maxLevel - 1) / 4 + 1);
+        byte pageNum = (byte)((GameData.CurrentLevel - 1) / 4 + 1);
         // Keep the player's page unless none is set or it lies beyond the unlocked page.
         if (GameData.pageIndex == 0 || GameData.pageIndex > pageNum) {
             // Past level 200, pageNum would exceed the 50 pages, so a different value is used.
-            if (GameData.maxLevel > 200) {
-                GameData.pageIndex = (byte)(GameData.maxLevel / 200);
+            if (GameData.CurrentLevel > 200) {
+                GameData.pageIndex = (byte)(GameData.CurrentLevel / 200);
             } else {
                 GameData.pageIndex = pageNum;
             }
@@ -78,10 +78,10 @@ public class SelectLevelPanel : MonoBehaviour {
         byte carID = 0;
         clCarData carData = null;
         // Car ids start at 1, because 0 here means "no car". Keys 1 to Count-1 must exist.
-        for (byte i = 1; i < GameData.carDict.Count; i++)  {
+        for (byte i = 1; i < GameData.carDatas.Count; i++)  {
             carID = i;
-            carData = GameData.carDict[i];
-            if (GameData.userGold < carData.carPrice) {
+            carData = GameData.carDatas[i];
+            if (GameData.Gold < carData.price) {
                 continue;
             }
             // A car is rejected if the player owns one with an equal or higher id, or one of the
@@ -91,31 +91,31 @@ public class SelectLevelPanel : MonoBehaviour {
                     carID = 0;
                     break;
                 }
-                else if (carData.kinds == GameData.carDict[GameData.GetUserCarList()[j]].kinds) {
+                else if (carData.quality == GameData.carDatas[GameData.GetUserCarList()[j]].quality) {
                     carID = 0;
                     break;
                 }
             }
 
             if (carID != 0) {
-                LobbyScene._LobbyScene.wenXingPanel.ShowNewCar(carID);
+                LobbyScene.Instance.wenXingPanel.ShowNewCar(carID);
                 return;
             }
         }
 
         for (byte i = 1; i <= PageNumber; i++) {
             // ShowPanel returns true when it displayed something, which ends the check.
-            if (LobbyScene._LobbyScene.manXingPanel.ShowPanel((byte)i, true)) {
+            if (LobbyScene.Instance.manXingPanel.ShowPanel((byte)i, true)) {
                 return;
             }
         }
 
         if (GameData.isHaveNewCar) {
-            for (byte i = 1; i < GameData.maxLevel; i++) {
+            for (byte i = 1; i < GameData.CurrentLevel; i++) {
                 // Only levels below maxLevel are checked. Levels already recorded for the selected
                 // car are skipped.
-                if (GameData.GetUserLevelStar(i) != 3 && !GameData.localLevelStar[GameData.userSelectCarId].Contains(i)) {
-                    LobbyScene._LobbyScene.wenXingPanel.ShowCarLevel(i);
+                if (GameData.GetUserLevelStar(i) != 3 && !GameData.carLevels[GameData.CurrentSelectCar].Contains(i)) {
+                    LobbyScene.Instance.wenXingPanel.ShowCarLevel(i);
                     break;
                 }
             }
@@ -124,7 +124,7 @@ public class SelectLevelPanel : MonoBehaviour {
 
     public void OnBackLobbyClick(GameObject temp) {
         gameObject.SetActive(false);
-        LobbyScene._LobbyScene.ShowLobby();
+        LobbyScene.Instance.ShowLobby();
     }
 
     void OnNextClick(GameObject temp) {
@@ -137,10 +137,10 @@ public class SelectLevelPanel : MonoBehaviour {
         ShowLevelPage(GameData.pageIndex);
     }
     void OnHelpClick(GameObject temp) {
-        LobbyScene._LobbyScene.randomGoldPanel.ShowPanel(selectRoot);
+        LobbyScene.Instance.randomGoldPanel.ShowPanel(selectRoot);
     }
     void OnManXingClick(GameObject temp) {
-        LobbyScene._LobbyScene.manXingPanel.ShowPanel(GameData.pageIndex, false);
+        LobbyScene.Instance.manXingPanel.ShowPanel(GameData.pageIndex, false);
     }
     void DisplayButtonCheck() {
         previousListener.gameObject.SetActive(true);
@@ -159,11 +159,11 @@ public class SelectLevelPanel : MonoBehaviour {
         // otherwise.
         byte levelIndex = byte.Parse(temp.name);
         // Levels above maxLevel are still locked.
-        if (levelIndex > GameData.maxLevel) {
-            LobbyScene._LobbyScene.promptPanel.ShowPrompt("挑战前一关并获得至少一星后方可解锁！");
+        if (levelIndex > GameData.CurrentLevel) {
+            LobbyScene.Instance.promptPanel.ShowPrompt("挑战前一关并获得至少一星后方可解锁！");
         }
         else {
-            LobbyScene._LobbyScene.levelInfoPanel.ShowLevelInfoPanel(levelIndex);
+            LobbyScene.Instance.levelInfoPanel.ShowLevelInfoPanel(levelIndex);
         }
     }
 

@@ -53,9 +53,9 @@ public class SetPanel : MonoBehaviour {
 
     }
     void OnMusicSliderChange() {
-        GameData.gameSet.music = musicSlider.sliderValue;
+        GameData.gameSet.backgroundVolume = musicSlider.sliderValue;
         // Dragging the slider also switches music on. A true changeMusicOpenStatus means on.
-        GameData.gameSet.changeMusicOpenStatus = true;
+        GameData.gameSet.backgroundSoundOn = true;
         RefreshSet();
     }
 
@@ -63,35 +63,35 @@ public class SetPanel : MonoBehaviour {
     /// musicCloseListener is visible while music is off, so clicking it turns music on.
     /// </summary>
     void OnMusicCloseClick(GameObject temp) {
-        GameData.gameSet.changeMusicOpenStatus = true;
+        GameData.gameSet.backgroundSoundOn = true;
         RefreshSet();
     }
 
     void OnMusicOpenClick(GameObject temp) {
-        GameData.gameSet.changeMusicOpenStatus = false;
+        GameData.gameSet.backgroundSoundOn = false;
         RefreshSet();
     }
     void OnSoundSliderChange() {
-        GameData.gameSet.sound = soundSlider.sliderValue;
-        GameData.gameSet.changeSoundOpenStatus = true;
+        GameData.gameSet.soundVolume = soundSlider.sliderValue;
+        GameData.gameSet.soundOn = true;
         RefreshSet();
     }
     void OnSoundCloseClick(GameObject temp) {
-        GameData.gameSet.changeSoundOpenStatus = true;
+        GameData.gameSet.soundOn = true;
         RefreshSet();
     }
     void OnSoundOpenClick(GameObject temp) {
-        GameData.gameSet.changeSoundOpenStatus = false;
+        GameData.gameSet.soundOn = false;
         RefreshSet();
     }
     void OnLowSpriteClick(GameObject temp) {
         // 2 and 3 go to QualitySettings.SetQualityLevel, so those levels must exist in the
         // project's quality list.
-        GameData.gameSet.spriteQualityIndex = 2;
+        GameData.gameSet.quality = 2;
         RefreshSet();
     }
     void OnHeighSpriteClick(GameObject temp) {
-        GameData.gameSet.spriteQualityIndex = 3;
+        GameData.gameSet.quality = 3;
         RefreshSet();
     }
     void OnInitClick(GameObject temp) {
@@ -117,8 +117,8 @@ public class SetPanel : MonoBehaviour {
     /// on restores it. Each refresh replays background music and saves settings.
     /// </summary>
     public void RefreshSet() {
-        if (GameData.gameSet.changeMusicOpenStatus) {
-            musicSlider.sliderValue = GameData.gameSet.music;
+        if (GameData.gameSet.backgroundSoundOn) {
+            musicSlider.sliderValue = GameData.gameSet.backgroundVolume;
             musicCloseListener.gameObject.SetActive(false);
             musicOpenListener.gameObject.SetActive(true);
         }
@@ -129,8 +129,8 @@ public class SetPanel : MonoBehaviour {
         }
         GameData.PlayGameSound(enSound.BackgroundMusic);
 
-        if (GameData.gameSet.changeSoundOpenStatus) {
-            soundSlider.sliderValue = GameData.gameSet.sound;
+        if (GameData.gameSet.soundOn) {
+            soundSlider.sliderValue = GameData.gameSet.soundVolume;
             soundCloseListener.gameObject.SetActive(false);
             soundOpenListener.gameObject.SetActive(true);
         }
@@ -139,10 +139,10 @@ public class SetPanel : MonoBehaviour {
             soundCloseListener.gameObject.SetActive(true);
             soundOpenListener.gameObject.SetActive(false);
         }
-        lowSprite2Listener.gameObject.SetActive(GameData.gameSet.spriteQualityIndex == 2);
-        heighSprite2Listener.gameObject.SetActive(GameData.gameSet.spriteQualityIndex == 3);
+        lowSprite2Listener.gameObject.SetActive(GameData.gameSet.quality == 2);
+        heighSprite2Listener.gameObject.SetActive(GameData.gameSet.quality == 3);
 
-        QualitySettings.SetQualityLevel(GameData.gameSet.spriteQualityIndex);
+        QualitySettings.SetQualityLevel(GameData.gameSet.quality);
 
         GameData.SaveGameSet();
     }

@@ -77,7 +77,7 @@ public class UmengControl {
             // The chosen type must have data registered through AddAdData.
             if (!adDataDict.ContainsKey(adType)) {
                 JMessage.AddDebugText("未设置" + adType + "广告类型数据！");
-                JMessage.isShowDebug = true;
+                JMessage.showMessage = true;
                 return false;
             }
 

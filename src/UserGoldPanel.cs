@@ -56,16 +56,16 @@ public class UserGoldPanel : MonoBehaviour {
 
     void GoldAnimationOver() {
         // Cap each step so the label lands exactly on userGold, which is already updated.
-        if (GameData.userGold - showGold >= addGold) {
+        if (GameData.Gold - showGold >= addGold) {
             showGold += addGold;
         }
         else {
-            showGold = GameData.userGold;
+            showGold = GameData.Gold;
         }
         RefreshUserGold(showGold);
         // Once the count finishes, rerun GameCheck so the car hint reflects the new gold.
-        if (showGold == GameData.userGold && LobbyScene._LobbyScene.selectLevelPanel.gameObject.activeSelf) {
-            LobbyScene._LobbyScene.selectLevelPanel.GameCheck();
+        if (showGold == GameData.Gold && LobbyScene.Instance.selectLevelPanel.gameObject.activeSelf) {
+            LobbyScene.Instance.selectLevelPanel.GameCheck();
         }
     }
 

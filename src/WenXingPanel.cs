@@ -43,13 +43,13 @@ public class WenXingPanel : MonoBehaviour {
     void OnNewCarOkClick(GameObject temp) {
         //更改用户正在使用的小车为这辆新车
         OnNewCarNoClick(null);
-        GameData.userSelectCarId = newCarIndex;
+        GameData.CurrentSelectCar = newCarIndex;
 
-        LobbyScene._LobbyScene.selectLevelPanel.OnBackLobbyClick(null);
+        LobbyScene.Instance.selectLevelPanel.OnBackLobbyClick(null);
     }
 
     void OnNewCarNoClick(GameObject temp) {
-        LobbyScene._LobbyScene.selectLevelPanel.selectRoot.SetActive(true);
+        LobbyScene.Instance.selectLevelPanel.selectRoot.SetActive(true);
         gameObject.SetActive(false);
     }
     #endregion
@@ -58,7 +58,7 @@ public class WenXingPanel : MonoBehaviour {
     void OnCarLevelOKClick(GameObject temp) {
         // Open the page holding carLevel (e.g. level 10 is on page 3) and make that level blink.
         GameData.pageIndex = (byte)((carLevel - 1) / 4 + 1);
-        LobbyScene._LobbyScene.selectLevelPanel.ShowLevelPage(GameData.pageIndex, carLevel);
+        LobbyScene.Instance.selectLevelPanel.ShowLevelPage(GameData.pageIndex, carLevel);
         OnNewCarNoClick(null);
     }
 
@@ -84,7 +84,7 @@ public class WenXingPanel : MonoBehaviour {
         newCarGameObject.SetActive(true);
         gameObject.SetActive(true);
 
-        LobbyScene._LobbyScene.selectLevelPanel.selectRoot.SetActive(false);
+        LobbyScene.Instance.selectLevelPanel.selectRoot.SetActive(false);
     }
 
     public void ShowCarLevel(byte temp) {
@@ -93,6 +93,6 @@ public class WenXingPanel : MonoBehaviour {
         carLevelGameObject.SetActive(true);
         gameObject.SetActive(true);
 
-        LobbyScene._LobbyScene.selectLevelPanel.selectRoot.SetActive(false);
+        LobbyScene.Instance.selectLevelPanel.selectRoot.SetActive(false);
     }
 }
