@@ -132,6 +132,7 @@ public class CarControl : MonoBehaviour
 		wheelBack.motorTorque = carData.runTorque * (isAddTorque ? 1.5f : 1f) - GetCarDrag ();
 		
 		isRun = true;
+		GameData.PlayGameSound (enSound.RunSound);
 
 
 	}

@@ -66,6 +66,7 @@ public class RaceTests
         Hold(KeyCode.W, true);
         float drag = Mathf.Pow(car.carCurrentSpeed, data.lostSpeed);
         Assert.Equal(data.runTorque - drag, car.wheelBack.motorTorque, 3);
+        Assert.True(game.runAudioSource.isPlaying);
         car.isAddTorque = true;
         Behind.Frames(1);
         Assert.Equal(data.runTorque * 1.5f - drag, car.wheelBack.motorTorque, 3);
@@ -214,7 +215,7 @@ public class RaceTests
         Assert.Equal("2", end.endGoldItemList[0].goldLabel.text);
         Assert.Equal("2星首次奖励", end.endGoldItemList[2].textLabel.text);
         Assert.False(end.endGoldItemList[3].gameObject.activeSelf);
-        Assert.Contains("FinishLevel 1", Umeng.Analytics.Sent);
+        Assert.Equal(new[] { "FinishLevel 1", "Event FinishLevelWithCarID host-device;0;1" }, Umeng.Analytics.Sent.GetRange(Umeng.Analytics.Sent.Count - 2, 2));
         Assert.Contains(game.successClip, game.shotAudioSource.playedOneShots);
         Touch(car, "DT14_Finish");
         Assert.Equal(2102, GameData.Gold);

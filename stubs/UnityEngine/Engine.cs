@@ -17,7 +17,6 @@ public static class Engine
     {
         public MonoBehaviour owner;
         public string method;
-        public Action action; // a delayed Destroy
         public double due;
         public float rate;
         public bool repeat, dead;
@@ -110,7 +109,6 @@ public static class Engine
         Screen.width = 960;
         Screen.height = 540;
         Screen.sleepTimeout = SleepTimeout.SystemSetting;
-        Application.loadedLevelName = null;
     }
 
     internal static List<GameObject> RootList(GameObject g) => g.isTemplate ? templates : roots;
@@ -369,11 +367,6 @@ public static class Engine
             timers.Add(new Timer { owner = mb, method = method, due = Time.now + delay, rate = rate, repeat = repeat });
     }
 
-    internal static void After(float delay, Action action)
-    {
-        timers.Add(new Timer { action = action, due = Time.now + delay });
-    }
-
     internal static void CancelInvokes(MonoBehaviour mb, string method)
     {
         foreach (var t in timers)
@@ -387,11 +380,9 @@ public static class Engine
         {
             if (t.dead)
                 continue;
-            t.dead = !t.repeat || (t.owner is object && t.owner.state != 0);
+            t.dead = !t.repeat || t.owner.state != 0;
             t.due += t.rate;
-            if (t.action != null)
-                t.action();
-            else if (t.owner.state == 0)
+            if (t.owner.state == 0)
                 Call(t.owner, t.method);
         }
         timers.RemoveAll(x => x.dead);
@@ -454,7 +445,6 @@ public static class Engine
         {
             mode = old;
         }
-        Application.loadedLevelName = s.name;
         if (mode == 0)
             foreach (var r in roots.ToArray())
                 Refresh(r);
@@ -535,7 +525,6 @@ public static class Time
 
 public static class Application
 {
-    public static string loadedLevelName { get; internal set; }
     public static void LoadLevel(string name) => Engine.LoadLevel(name, -1);
     public static void LoadLevel(int index) => Engine.LoadLevel(null, index);
     public static AsyncOperation LoadLevelAdditiveAsync(string levelName) => Engine.LoadAdditive(levelName);

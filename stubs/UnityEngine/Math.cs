@@ -11,31 +11,14 @@ public static class Mathf
 {
     public const float PI = (float)Math.PI;
     public const float Deg2Rad = PI / 180f;
-    public const float Rad2Deg = 180f / PI;
 
     public static float Abs(float f) => Math.Abs(f);
     public static float Pow(float f, float p) => MathF.Pow(f, p);
     public static float Ceil(float f) => MathF.Ceiling(f);
     public static float Tan(float f) => MathF.Tan(f);
     public static float Atan(float f) => MathF.Atan(f);
-    public static float Sin(float f) => MathF.Sin(f);
-    public static float Cos(float f) => MathF.Cos(f);
-    public static float Sqrt(float f) => MathF.Sqrt(f);
     public static float Max(float a, float b) => a > b ? a : b;
-    public static float Min(float a, float b) => a < b ? a : b;
-    public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-    public static float Clamp01(float value) => Clamp(value, 0f, 1f);
-    public static int RoundToInt(float f) => (int)Math.Round(f);
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
-    public static bool Approximately(float a, float b) => Math.Abs(b - a) < Max(1e-6f * Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8);
-}
-
-public struct Vector2
-{
-    public float x, y;
-
-    public Vector2(float x, float y) => (this.x, this.y) = (x, y);
 }
 
 public struct Vector3
@@ -44,15 +27,10 @@ public struct Vector3
 
     public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 
-    public Vector3(float x, float y) : this(x, y, 0)
-    {
-    }
-
     public static Vector3 zero => new Vector3(0, 0, 0);
     public static Vector3 one => new Vector3(1, 1, 1);
     public static Vector3 up => new Vector3(0, 1, 0);
     public static Vector3 forward => new Vector3(0, 0, 1);
-    public static Vector3 right => new Vector3(1, 0, 0);
 
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -68,18 +46,7 @@ public struct Vector3
     public float sqrMagnitude => x * x + y * y + z * z;
     public float magnitude => MathF.Sqrt(sqrMagnitude);
 
-    public Vector3 normalized
-    {
-        get
-        {
-            float m = magnitude;
-            return m > 1e-5f ? this / m : zero;
-        }
-    }
-
     public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
-    public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-    public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
     public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 
@@ -156,24 +123,6 @@ public struct Quaternion
         return n > 1e-6f ? new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n) : identity;
     }
 
-    // Degrees in [0, 360).
-    public Vector3 eulerAngles
-    {
-        get
-        {
-            float sx = Mathf.Clamp(2f * (w * x - y * z), -1f, 1f);
-            float ex = MathF.Asin(sx);
-            float ey = MathF.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-            float ez = MathF.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
-            return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
-        }
-    }
-
-    static float Wrap(float d)
-    {
-        d %= 360f;
-        return d < 0 ? d + 360f : d;
-    }
 }
 
 public struct Color
@@ -187,17 +136,7 @@ public struct Color
     }
 
     public static Color white => new Color(1, 1, 1);
-    public static Color black => new Color(0, 0, 0);
-    public static Color red => new Color(1, 0, 0);
-    public static Color green => new Color(0, 1, 0);
 
-    public static bool operator ==(Color p, Color q)
-    {
-        float dr = p.r - q.r, dg = p.g - q.g, db = p.b - q.b, da = p.a - q.a;
-        return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
-    }
-
-    public static bool operator !=(Color p, Color q) => !(p == q);
 }
 
 public struct Rect

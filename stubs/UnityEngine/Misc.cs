@@ -77,8 +77,6 @@ public static class PlayerPrefs
 public class Rigidbody : Component
 {
     public Vector3 centerOfMass;
-    public Vector3 velocity;
-    public float mass = 1f;
 }
 
 public class Collider : Component
@@ -129,8 +127,6 @@ public class AudioClip : Object
 public class AudioSource : Behaviour
 {
     public float volume = 1f;
-    public bool loop;
-    public AudioClip clip;
     public List<AudioClip> playedOneShots = new List<AudioClip>(); // host/test: every PlayOneShot clip, in order
 
     public bool isPlaying { get; private set; }

@@ -35,15 +35,6 @@ public class Object
 
     public static void Destroy(Object obj) => Engine.Destroy(obj, false);
 
-    // A delay runs the Destroy that much game time later.
-    public static void Destroy(Object obj, float t)
-    {
-        if (t <= 0)
-            Destroy(obj);
-        else
-            Engine.After(t, () => Destroy(obj));
-    }
-
     public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, true, position, rotation);
     public static Object Instantiate(Object original) => Clone(original, false, Vector3.zero, Quaternion.identity);
 
@@ -153,10 +144,6 @@ public sealed class GameObject : Object
 
     public Transform transform { get; private set; }
 
-    public GameObject() : this("New Game Object")
-    {
-    }
-
     public GameObject(string name) : this(name, true)
     {
     }
@@ -213,15 +200,6 @@ public sealed class GameObject : Object
     }
 
     public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
-
-    public T[] GetComponents<T>()
-    {
-        var list = new List<T>();
-        foreach (var c in components)
-            if (c is T found)
-                list.Add(found);
-        return list.ToArray();
-    }
 
     // host/test: calls the named method (any access) on every script of this object, with value
     // when it takes one parameter; how the host delivers OnCollisionEnter / OnTriggerEnter.
@@ -283,8 +261,6 @@ public class MonoBehaviour : Behaviour
     internal bool awoken, live, started; // live: OnEnable called and no OnDisable since
 
     public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-    public void StopAllCoroutines() => Engine.StopCoroutines(this);
-    public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, 0, false);
     public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate, true);
     public void CancelInvoke() => Engine.CancelInvokes(this, null);
     public void CancelInvoke(string methodName) => Engine.CancelInvokes(this, methodName);
@@ -368,7 +344,6 @@ public class Transform : Component
 
     public Vector3 up => rotation * Vector3.up;
     public Vector3 forward => rotation * Vector3.forward;
-    public Vector3 right => rotation * Vector3.right;
 
     // Local space: localRotation = localRotation * Euler(eulers).
     public void Rotate(Vector3 eulers) => localRotation = Quaternion.Normalize(localRotation * Quaternion.Euler(eulers));
