@@ -91,7 +91,7 @@ public class LobbyScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the panel recorded in GameData.currentLobbyPanel; any other value opens neither panel
+    /// Opens the panel recorded in GameData.LobbyEnterPanel; any other value opens neither panel
     /// but still shows the gold bar.
     /// </summary>
     public void ShowFirstPanel()
@@ -167,7 +167,7 @@ public class LobbyScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Only one car prefab is cached in GameData.cachedObject, keyed by its name; showing another car
+    /// Only one car prefab is cached in GameData.cacheData, keyed by its name; showing another car
     /// drops it and loads the new one.
     /// </summary>
     void LoadCarModel(byte index, List<byte> tradeList)
