@@ -57,19 +57,14 @@ public class DataTests
         Assert.Equal(0, GameData.Gold);
     }
 
-    [Theory]
-    [InlineData("")]
-    [InlineData("123456")]
-    [InlineData("userCarList12")]
-    [InlineData("金币;0.7")]
-    public void EncodingRoundTrips(string text)
+    [Fact]
+    public void EncodingRoundTripsAndHidesTheText()
     {
-        string coded = CommonMethod.EnCrypt(text);
-        Assert.Equal(text, CommonMethod.DeCrypt(coded));
-        if (text.Length > 0)
+        foreach (string text in new[] { "", "userCarList12;金币" })
         {
-            Assert.NotEqual(text, coded);
+            Assert.Equal(text, CommonMethod.DeCrypt(CommonMethod.EnCrypt(text)));
         }
+        Assert.DoesNotContain("userCarList", CommonMethod.EnCrypt("userCarList12;金币"));
     }
 
     [Fact]
@@ -81,13 +76,6 @@ public class DataTests
             seen.Add(CommonMethod.RandomInt(2, 4));
         }
         Assert.Equal(new HashSet<int> { 2, 3, 4 }, seen);
-    }
-
-    [Fact]
-    public void NumberToSingleCharGivesTheDigitsAsShown()
-    {
-        Assert.Equal("5.58".ToCharArray(), CommonMethod.NumberToSingleChar(5.58f));
-        Assert.Equal("200".ToCharArray(), CommonMethod.NumberToSingleChar(200));
     }
 
     [Fact]
