@@ -124,11 +124,11 @@ public static class Scenes
         return load;
     }
 
-    static GameObject UiRoot(out Camera camera)
+    static GameObject UiRoot()
     {
         GameObject ui = Node("UI Root", null);
         ui.AddComponent<UIRoot>().manualHeight = 540;
-        camera = Add<Camera>("Camera", ui.transform);
+        Add<Camera>("Camera", ui.transform);
         return ui;
     }
 
@@ -136,8 +136,7 @@ public static class Scenes
     {
         GameObject root = Node("LobbyScene", null);
         LobbyScene lobby = root.AddComponent<LobbyScene>();
-        Camera uiCamera;
-        GameObject ui = UiRoot(out uiCamera);
+        GameObject ui = UiRoot();
         Transform u = ui.transform;
 
         lobby.sceneRoot = Node("SceneRoot", root.transform);
@@ -272,8 +271,7 @@ public static class Scenes
     {
         GameObject root = Node("GameScene", null);
         GameScene game = root.AddComponent<GameScene>();
-        Camera uiCamera;
-        GameObject ui = UiRoot(out uiCamera);
+        GameObject ui = UiRoot();
         Transform u = ui.transform;
         Transform r = root.transform;
 
