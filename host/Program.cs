@@ -1,6 +1,7 @@
 // The start: stands in for the engine's player. It registers the scenes and prefabs, loads
-// LobbyScene and runs frames until Application.Quit or a few seconds of game time, then prints
-// what is on screen. A frame that does not come back in time is reported as not responding.
+// LobbyScene and runs frames until Application.Quit or a few seconds of game time, then writes
+// PlayerPrefs and prints what is on screen. A frame that does not come back in time is reported
+// as not responding.
 using System;
 using System.Text;
 using System.Threading;
@@ -26,6 +27,7 @@ public static class Program
                 return NotResponding();
             }
         }
+        PlayerPrefs.Save();
         Console.Write(Screen());
         return 0;
     }

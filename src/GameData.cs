@@ -860,7 +860,7 @@ public class GameData {
 		PlayerPrefs.DeleteKey(userGoldKey);
 		PlayerPrefs.DeleteKey (currentLevelKey);		
 		PlayerPrefs.DeleteKey (currentCarKey);
-		firstLoad = true;
+		firstEnter = true;
 		Application.LoadLevel(0);
 	}
 	/// <summary>

@@ -70,6 +70,6 @@ public class PausePanel : MonoBehaviour
 
 	private void SetOver ()
 	{
-		gameObject.SetActive (true);
+		ShowPanel (true);
 	}
 }

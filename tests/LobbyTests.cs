@@ -359,6 +359,15 @@ public class LobbyTests
         Behind.Click(select.manXingListener);
         Assert.Equal("1-4关满星评级(已领取)", man.levelLabel.text);
         Assert.False(man.getManXingListener.gameObject.activeSelf);
+
+        Behind.Press(KeyCode.Escape);
+        Behind.Click(LobbyScene.Instance.quitPanel.commitListener);
+        Behind.Restart();
+        Assert.Contains((byte)1, GameData.manXingList);
+        Application.LoadLevel("LobbyScene");
+        LobbyScene.Instance.ShowFirstPanel();
+        Behind.Click(Main.startListener);
+        Assert.False(LobbyScene.Instance.manXingPanel.gameObject.activeSelf);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -186,7 +187,7 @@ public class MiscTests
     }
 
     [Fact]
-    public void ClearingProgressRemovesEverySavedKeyAndLoadsSceneZero()
+    public void ClearingProgressRemovesEverySavedKeyAndReloadsSceneZeroIntoThePackageCheck()
     {
         Behind.OpenLobby(() =>
         {
@@ -203,12 +204,14 @@ public class MiscTests
             GameData.SetCarLevel(4, 2);
         });
         LobbyScene before = LobbyScene.Instance;
-        GameData.ClearGameData();
+        Thread clear = new Thread(GameData.ClearGameData) { IsBackground = true };
+        clear.Start();
+        Assert.False(clear.Join(1000));
         foreach (string key in new[] { "userLevels1", "userLevelRandomGoldsList1", "manXing1", "carLevelInfos4-2", "userGold", "currentLevel", "run2", CommonMethod.EnCrypt("userCarList4") })
         {
             Assert.False(PlayerPrefs.HasKey(key), key);
         }
+        Assert.True(GameData.firstEnter);
         Assert.True(before == null);
-        Assert.NotNull(LobbyScene.Instance);
     }
 }

@@ -267,8 +267,13 @@ public class RaceTests
         Behind.Click(pause.setListener);
         Assert.True(game.setPanel.gameObject.activeSelf);
         Assert.False(pause.gameObject.activeSelf);
+        Behind.Press(KeyCode.Escape);
+        Behind.Press(KeyCode.Escape);
         Behind.Click(game.setPanel.overSetListener);
         Assert.True(pause.gameObject.activeSelf);
+        Assert.False(game.isPlay);
+        time = Time.time;
+        Behind.Frames(5);
         Assert.Equal(time, Time.time);
 
         Behind.Press(KeyCode.Escape);

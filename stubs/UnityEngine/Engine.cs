@@ -528,7 +528,12 @@ public static class Application
     public static void LoadLevel(string name) => Engine.LoadLevel(name, -1);
     public static void LoadLevel(int index) => Engine.LoadLevel(null, index);
     public static AsyncOperation LoadLevelAdditiveAsync(string levelName) => Engine.LoadAdditive(levelName);
-    public static void Quit() => Engine.QuitRequested = true;
+    // Writes PlayerPrefs as the player does when it quits.
+    public static void Quit()
+    {
+        PlayerPrefs.Save();
+        Engine.QuitRequested = true;
+    }
 }
 
 public static class Resources
