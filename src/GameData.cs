@@ -632,7 +632,7 @@ public class GameData {
 		for (byte car = 0;car<carDatas.Count;++car)
 		{
 			carLevels.Add(car, new List<byte>());
-			for (byte level = 1; level < 200; ++level)
+			for (byte level = 1; level <= 200; ++level)
 			{
 				if (PlayerPrefs.HasKey(carLevelInfosKey + car + "-" + level))
 				{
@@ -851,7 +851,7 @@ public class GameData {
 		/// 每辆车解锁的关卡
 		for (byte tmp1 = 0; tmp1 < carDatas.Count; ++tmp1)
 		{
-			for (byte tmp2 = 1; tmp2 < 200; ++tmp2)
+			for (byte tmp2 = 1; tmp2 <= 200; ++tmp2)
 			{
 				PlayerPrefs.DeleteKey(carLevelInfosKey + tmp1 + "-" + tmp2);
 			}

@@ -53,9 +53,9 @@ public class SelectLevelPanel : MonoBehaviour {
         byte pageNum = (byte)((GameData.CurrentLevel - 1) / 4 + 1);
         // Keep the player's page unless none is set or it lies beyond the unlocked page.
         if (GameData.pageIndex == 0 || GameData.pageIndex > pageNum) {
-            // Past level 200, pageNum would exceed the 50 pages, so a different value is used.
+            // Past level 200, pageNum would exceed the 50 pages, so the last page is used.
             if (GameData.CurrentLevel > 200) {
-                GameData.pageIndex = (byte)(GameData.CurrentLevel / 200);
+                GameData.pageIndex = (byte)PageNumber;
             } else {
                 GameData.pageIndex = pageNum;
             }

@@ -78,6 +78,7 @@ public class UmengControl {
             if (!adDataDict.ContainsKey(adType)) {
                 JMessage.AddDebugText("未设置" + adType + "广告类型数据！");
                 JMessage.showMessage = true;
+                adType = enADType.NULL;
                 return false;
             }
 

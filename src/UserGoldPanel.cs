@@ -24,10 +24,11 @@ public class UserGoldPanel : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Splits the gain across goldNum coins and destroys coins from an earlier run. For example, 45
-    /// gold gives ceil(45/20) = 3 per coin.
+    /// Splits the gain across goldNum coins, stops an earlier run's pending coins and destroys its
+    /// spawned ones. For example, 45 gold gives ceil(45/20) = 3 per coin.
     /// </summary>
     public void ShowGoldAnimation(int temp) {
+        StopAllCoroutines();
         foreach (GameObject go in goldSpriteList) {
             if (go != null) {
                 Destroy(go);

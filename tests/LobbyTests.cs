@@ -124,12 +124,14 @@ public class LobbyTests
         Assert.True(GameScene.instance == null);
 
         GameData.ChangeUserLevelStar(5, 1);
+        ShowCar(2);
         Behind.Click(Main.shijiaListener);
         Behind.Frames(2);
         Assert.Equal(0, GameData.selectedLevel);
         Assert.Equal(enLobbyPanel.MainPanel, GameData.currentLobbyPanel);
         Assert.Equal("Level17(Clone)", GameScene.instance.roadInitPosition.GetChild(0).name);
-        Assert.Contains("Event ShiJia 0", Umeng.Analytics.Sent);
+        Assert.Equal("2(Clone)", GameScene.instance.carControl.name);
+        Assert.Contains("Event ShiJia 2", Umeng.Analytics.Sent);
     }
 
     [Fact]

@@ -42,6 +42,9 @@ public class MiscTests
         Assert.Empty(AndroidJavaObject.Calls);
         Behind.Frames(1);
         Assert.Contains("获取到广告参数SSP\n未设置SSP广告类型数据！", GUI.Drawn);
+        // The failed type is not kept: the spot ad asks again and still shows nothing.
+        AdControl._AdControl.ShowSpot();
+        Assert.Empty(AndroidJavaObject.Calls);
     }
 
     [Fact]

@@ -261,6 +261,7 @@ public class MonoBehaviour : Behaviour
     internal bool awoken, live, started; // live: OnEnable called and no OnDisable since
 
     public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+    public void StopAllCoroutines() => Engine.StopCoroutines(this);
     public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate, true);
     public void CancelInvoke() => Engine.CancelInvokes(this, null);
     public void CancelInvoke(string methodName) => Engine.CancelInvokes(this, methodName);
