@@ -67,7 +67,7 @@ public class GameScene : MonoBehaviour
 		} else {
 			UmengControl._UmengControl.ShiJia(GameData.CurrentSelectCar.ToString ());
 		}
-		// Loads prefab RoadLevels/Level plus roadID; a missing resource makes Instantiate fail.
+		// Loads prefab RoadLevels/Level plus levelRoadID; a missing resource makes Instantiate fail.
 		CreateRoadLevel (GameData.levelInfos [GameData.selectedLevel].levelRoadID);
 
 		CreateCurrentCar (GameData.CurrentSelectCar);

@@ -60,8 +60,8 @@ public class LevelInfoPanel : MonoBehaviour
         levleNameLabel.text = "关卡" + index;
         for (byte i = 0; i < 3; i++)
         {
-            // StarTime and StarGold are keyed by star count 1 to 3, while the UI lists are indexed
-            // 0 to 2.
+            // levelTimeList and levelGoldList are keyed by star count 1 to 3, while the UI lists
+            // are indexed 0 to 2.
             byte starIndex = (byte)(i + 1);
             starTimeList[i].text = "目标：" + GameData.levelInfos[index].levelTimeList[starIndex] + "秒";
             starGoldList[i].text = "首次奖励：" + GameData.levelInfos[index].levelGoldList[starIndex] + "金币";

@@ -91,7 +91,7 @@ public class LobbyScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the panel recorded in GameData.LobbyEnterPanel; any other value opens neither panel
+    /// Opens the panel recorded in GameData.currentLobbyPanel; any other value opens neither panel
     /// but still shows the gold bar.
     /// </summary>
     public void ShowFirstPanel()
@@ -121,7 +121,7 @@ public class LobbyScene : MonoBehaviour
     }
 
     /// <summary>
-    /// carOrder indexes tradeList, not AllCarList; a null tradeList means every car, built as
+    /// carOrder indexes tradeList, not carDatas; a null tradeList means every car, built as
     /// 0..Count-1, so carOrder is then the car index itself.
     /// </summary>
     public void ChangeCurrentCar(byte carOrder, List<byte> tradeList)
@@ -167,8 +167,8 @@ public class LobbyScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Only one car prefab is cached in GameData.cacheData, keyed by its name; showing another car
-    /// drops it and loads the new one.
+    /// Only one car prefab is cached in GameData.cachedObject, keyed by its name; showing another
+    /// car drops it and loads the new one.
     /// </summary>
     void LoadCarModel(byte index, List<byte> tradeList)
     {

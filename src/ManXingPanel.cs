@@ -106,7 +106,7 @@ public class ManXingPanel : MonoBehaviour
         int gold = 0;
         for (byte i = startIndex; i <= endIndex; i++)
         {
-            // The reward is the sum of each level's StarGold entry at key 2.
+            // The reward is the sum of each level's levelGoldList entry at key 2.
             gold += GameData.levelInfos[i].levelGoldList[(byte)2];
         }
         return gold;

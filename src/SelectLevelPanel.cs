@@ -49,7 +49,7 @@ public class SelectLevelPanel : MonoBehaviour {
         GameData.CurrentLevel = 8;
     }
     void OnEnable() {
-        // The page that holds maxLevel. For example, maxLevel 9 gives 8/4+1 = 3.
+        // The page that holds CurrentLevel. For example, level 9 gives 8/4+1 = 3.
         byte pageNum = (byte)((GameData.CurrentLevel - 1) / 4 + 1);
         // Keep the player's page unless none is set or it lies beyond the unlocked page.
         if (GameData.pageIndex == 0 || GameData.pageIndex > pageNum) {
@@ -85,7 +85,7 @@ public class SelectLevelPanel : MonoBehaviour {
                 continue;
             }
             // A car is rejected if the player owns one with an equal or higher id, or one of the
-            // same kinds.
+            // same class.
             for (byte j = 0; j < GameData.GetUserCarList().Count; j++) {
                 if (GameData.GetUserCarList()[j] >= i) {
                     carID = 0;
@@ -112,8 +112,8 @@ public class SelectLevelPanel : MonoBehaviour {
 
         if (GameData.isHaveNewCar) {
             for (byte i = 1; i < GameData.CurrentLevel; i++) {
-                // Only levels below maxLevel are checked. Levels already recorded for the selected
-                // car are skipped.
+                // Only levels below CurrentLevel are checked. Levels already recorded for the
+                // selected car are skipped.
                 if (GameData.GetUserLevelStar(i) != 3 && !GameData.carLevels[GameData.CurrentSelectCar].Contains(i)) {
                     LobbyScene.Instance.wenXingPanel.ShowCarLevel(i);
                     break;
@@ -158,7 +158,7 @@ public class SelectLevelPanel : MonoBehaviour {
         // Relies on the item's GameObject name being its level number. byte.Parse throws
         // otherwise.
         byte levelIndex = byte.Parse(temp.name);
-        // Levels above maxLevel are still locked.
+        // Levels above CurrentLevel are still locked.
         if (levelIndex > GameData.CurrentLevel) {
             LobbyScene.Instance.promptPanel.ShowPrompt("挑战前一关并获得至少一星后方可解锁！");
         }

@@ -54,7 +54,7 @@ public class SetPanel : MonoBehaviour {
     }
     void OnMusicSliderChange() {
         GameData.gameSet.backgroundVolume = musicSlider.sliderValue;
-        // Dragging the slider also switches music on. A true changeMusicOpenStatus means on.
+        // Dragging the slider also switches music on.
         GameData.gameSet.backgroundSoundOn = true;
         RefreshSet();
     }

@@ -56,7 +56,7 @@ public class UserGoldPanel : MonoBehaviour {
     }
 
     void GoldAnimationOver() {
-        // Cap each step so the label lands exactly on userGold, which is already updated.
+        // Cap each step so the label lands exactly on GameData.Gold, which is already updated.
         if (GameData.Gold - showGold >= addGold) {
             showGold += addGold;
         }

@@ -1,5 +1,5 @@
 // Stand-in for the NGUI UI kit, not NGUI itself: the widgets and helpers the game's panels use.
-// Nothing is drawn; a click is the host or a test calling a listener's onClick with its GameObject.
+// Nothing is drawn; a click is a test calling a listener's onClick with its GameObject.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -86,7 +86,7 @@ public struct Quaternion
 
     public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
-    // Degrees; about Z, then X, then Y: q = qY * qX * qZ.
+    // Degrees; about Z, then X, then Y: q = qy * qx * qz.
     public static Quaternion Euler(float x, float y, float z)
     {
         float h = Mathf.Deg2Rad * 0.5f;

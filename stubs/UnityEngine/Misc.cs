@@ -99,7 +99,7 @@ public class WheelCollider : Collider
     public float brakeTorque;
     public float steerAngle;
     public float radius = 0.5f;
-    public float rpm; // host/test: set by the host, standing in for the physics engine
+    public float rpm; // host/test: set by a test, standing in for the physics engine
     public Collider groundCollider; // host/test: what the wheel rests on (null: airborne)
 
     public bool GetGroundHit(out WheelHit hit)

@@ -202,7 +202,7 @@ public sealed class GameObject : Object
     public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
 
     // host/test: calls the named method (any access) on every script of this object, with value
-    // when it takes one parameter; how the host delivers OnCollisionEnter / OnTriggerEnter.
+    // when it takes one parameter; how a test delivers OnCollisionEnter / OnTriggerEnter.
     public void SendMessage(string methodName, object value = null)
     {
         foreach (var c in components.ToArray())
