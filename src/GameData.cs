@@ -156,8 +156,8 @@ public class GameData {
 	private static Dictionary<byte, byte> levelRandomGolds;
 	public static string userGoldKey = "userGold";
 	private static string encryptedGold = CommonMethod.EnCrypt("0");
-	private static string currentCarKey = "run2";
-	private static string encryptedCurrentCar = CommonMethod.EnCrypt("0");
+	private static string run2CountKey = "run2";
+	private static string encryptedRun2Count = CommonMethod.EnCrypt("0");
 	private static string encryptedLastCar = CommonMethod.EnCrypt("0");
 	public static UnityEngine.Object cachedObject = null;
 	public static byte selectedLevel = 0;
@@ -493,18 +493,18 @@ public class GameData {
 		}
 	}
 	/// <summary>
-	/// 用的第几辆车
+	/// 加速道具数量
 	/// </summary>	
 	public static int Run2Count
 	{
 		get
 		{
-			return int.Parse(CommonMethod.DeCrypt(encryptedCurrentCar));
+			return int.Parse(CommonMethod.DeCrypt(encryptedRun2Count));
 		}
 		set
 		{
-			encryptedCurrentCar = CommonMethod.EnCrypt(value.ToString());
-			PlayerPrefs.SetString(currentCarKey,encryptedCurrentCar);
+			encryptedRun2Count = CommonMethod.EnCrypt(value.ToString());
+			PlayerPrefs.SetString(run2CountKey,encryptedRun2Count);
 			PlayerPrefs.Save();
 		}
 	}
@@ -568,12 +568,12 @@ public class GameData {
 		} else {
 			Gold = 0;
 		}
-		/// 选中行车
-		if (PlayerPrefs.HasKey(currentCarKey))
+		/// 加速道具数量
+		if (PlayerPrefs.HasKey(run2CountKey))
 		{
 			try
 			{
-				Run2Count = int.Parse(CommonMethod.DeCrypt(PlayerPrefs.GetString(currentCarKey)));
+				Run2Count = int.Parse(CommonMethod.DeCrypt(PlayerPrefs.GetString(run2CountKey)));
 			}
 			catch (Exception)
 			{
@@ -641,10 +641,10 @@ public class GameData {
 			}			
 		}
 		/// 得的火朵数
-		for (byte tmp = 0; tmp < goldRates.Count; ++tmp) {
-			for (int i = tmp * 10; i < tmp * 10 + 10; ++i) {
+		for (byte rateIndex = 0; rateIndex < goldRates.Count; ++rateIndex) {
+			for (int i = rateIndex * 10; i < rateIndex * 10 + 10; ++i) {
 				if (i != goldRateTable.Length) {
-					goldRateTable[i] = goldRates[tmp] / 1000f;
+					goldRateTable[i] = goldRates[rateIndex] / 1000f;
 				}
 			}
 		}
@@ -849,17 +849,17 @@ public class GameData {
 			PlayerPrefs.DeleteKey(manXingKey+ i);
 		}
 		/// 每辆车解锁的关卡
-		for (byte tmp1 = 0; tmp1 < carDatas.Count; ++tmp1)
+		for (byte car = 0; car < carDatas.Count; ++car)
 		{
-			for (byte tmp2 = 1; tmp2 <= 200; ++tmp2)
+			for (byte level = 1; level <= 200; ++level)
 			{
-				PlayerPrefs.DeleteKey(carLevelInfosKey + tmp1 + "-" + tmp2);
+				PlayerPrefs.DeleteKey(carLevelInfosKey + car + "-" + level);
 			}
 		}
 		/// 清空游戏币
 		PlayerPrefs.DeleteKey(userGoldKey);
 		PlayerPrefs.DeleteKey (currentLevelKey);		
-		PlayerPrefs.DeleteKey (currentCarKey);
+		PlayerPrefs.DeleteKey (run2CountKey);
 		firstEnter = true;
 		Application.LoadLevel(0);
 	}
@@ -868,8 +868,8 @@ public class GameData {
 	/// </summary>
 	public static void SaveGameSet()
 	{
-		string g = gameSet.backgroundVolume.ToString() + setSeparator + gameSet.backgroundSoundOn.ToString() + setSeparator + gameSet.soundVolume.ToString() + setSeparator + gameSet.soundOn.ToString() + setSeparator + gameSet.quality.ToString();
-		PlayerPrefs.SetString(gameSetKey, g);
+		string values = gameSet.backgroundVolume.ToString() + setSeparator + gameSet.backgroundSoundOn.ToString() + setSeparator + gameSet.soundVolume.ToString() + setSeparator + gameSet.soundOn.ToString() + setSeparator + gameSet.quality.ToString();
+		PlayerPrefs.SetString(gameSetKey, values);
 		PlayerPrefs.Save();
 	}
 	/// <summary>

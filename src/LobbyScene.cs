@@ -34,7 +34,7 @@ public class LobbyScene : MonoBehaviour
 
     public static LobbyScene Instance;
 
-    float brakingSpeed = 30;
+    float rotateSpeed = 30;
 
     void Awake()
     {
@@ -78,9 +78,9 @@ public class LobbyScene : MonoBehaviour
     {
         if (carNode != null)
         {
-            // Turns the shown car about its vertical axis at brakingSpeed degrees per second, e.g.
+            // Turns the shown car about its vertical axis at rotateSpeed degrees per second, e.g.
             // 30 * 0.02 s = 0.6 degrees per frame.
-            carNode.transform.Rotate(0, brakingSpeed * Time.deltaTime, 0);
+            carNode.transform.Rotate(0, rotateSpeed * Time.deltaTime, 0);
         }
 
         if (Input.GetKeyDown(KeyCode.Escape))
@@ -202,8 +202,8 @@ public class LobbyScene : MonoBehaviour
         mainPanel.carNameSprite.spriteName = data.quality.ToString();
         mainPanel.carNameSprite.gameObject.SetActive(true);
 
-        GameData.NumberSprite(mainPanel.maxSpeedSpriteList, string.Empty, data.rotateAngle, false);
-        GameData.NumberSprite(mainPanel.speedAddSpriteList, string.Empty, data.specialValue, false);
+        GameData.NumberSprite(mainPanel.maxSpeedSpriteList, string.Empty, data.maxSpeed, false);
+        GameData.NumberSprite(mainPanel.speedAddSpriteList, string.Empty, data.speedAdd, false);
         if (data.specialType == enCarSpecialType.BigRotate)
         {
             mainPanel.carRotateSprite.spriteName = "ZhuanXiang_Gao";

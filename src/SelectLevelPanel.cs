@@ -168,10 +168,10 @@ public class SelectLevelPanel : MonoBehaviour {
     }
 
     /// <summary>
-    /// temp is a 1-based page number. specialLevel makes that level blink; 0 means none, since
+    /// page is a 1-based page number. specialLevel makes that level blink; 0 means none, since
     /// levels start at 1.
     /// </summary>
-    public void ShowLevelPage(byte temp, byte specialLevel = 0) {
+    public void ShowLevelPage(byte page, byte specialLevel = 0) {
         //销毁以前的UI
         foreach (GameObject go in levelList) {
             Destroy(go);
@@ -179,7 +179,7 @@ public class SelectLevelPanel : MonoBehaviour {
         levelList.Clear();
 
         // Page 3 gives initNum 8, so it shows levels 9 to 12.
-        byte initNum = (byte)((temp - 1) * 4);
+        byte initNum = (byte)((page - 1) * 4);
         for (byte i = 1; i <= 4; i++) {
             GameObject goLevel = NGUITools.AddChild(levelInitTransform.gameObject, preLevel);
             goLevel.transform.localPosition = new Vector3(xdif + (i - 1) * xWitdh, 0, 0);
@@ -193,7 +193,7 @@ public class SelectLevelPanel : MonoBehaviour {
             }
         }
         //改变页码的显示
-        string pageAssetName = temp + "X" + PageNumber.ToString();
+        string pageAssetName = page + "X" + PageNumber.ToString();
         GameData.NumberSprite(pageSpriteList, string.Empty, pageAssetName, true);
 
         DisplayButtonCheck();

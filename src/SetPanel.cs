@@ -108,8 +108,8 @@ public class SetPanel : MonoBehaviour {
         
     }
 
-    public void ShowPanel(DelDoGameSetOver temp) {
-        doGameSetOver = temp;
+    public void ShowPanel(DelDoGameSetOver gameSetOver) {
+        doGameSetOver = gameSetOver;
         gameObject.SetActive(true);
     }
     /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ShanXian : MonoBehaviour
 {
-	private float moveSpeed = 1.2f;//闪现特效的运行速度
+	private float startScale = 1.2f;//闪现特效的初始缩放
 	/// <summary>
 	/// Velocity carries over between enables, since OnEnable does not reset it.
 	/// </summary>
@@ -18,7 +18,7 @@ public class ShanXian : MonoBehaviour
 	void OnEnable ()
 	{
 		// Starts enlarged by 1.2 and SmoothDamp settles it back to 1 in about 0.2 seconds.
-		transform.localScale = Vector3.one * moveSpeed;
+		transform.localScale = Vector3.one * startScale;
 	}
 	
 	// Update is called once per frame

@@ -27,7 +27,7 @@ public class UserGoldPanel : MonoBehaviour {
     /// Splits the gain across goldNum coins, stops an earlier run's pending coins and destroys its
     /// spawned ones. For example, 45 gold gives ceil(45/20) = 3 per coin.
     /// </summary>
-    public void ShowGoldAnimation(int temp) {
+    public void ShowGoldAnimation(int gold) {
         StopAllCoroutines();
         foreach (GameObject go in goldSpriteList) {
             if (go != null) {
@@ -38,7 +38,7 @@ public class UserGoldPanel : MonoBehaviour {
         goldSpriteList.Clear();
 
 
-        addGold = (int)Mathf.Ceil((float)temp / (float)goldNum);
+        addGold = (int)Mathf.Ceil((float)gold / (float)goldNum);
 
         for (byte i = 0; i < goldNum; i++) {
             StartCoroutine(CreateGoldSprite(i));
@@ -70,8 +70,8 @@ public class UserGoldPanel : MonoBehaviour {
         }
     }
 
-    public void RefreshUserGold(int temp) {
-        showGold = temp;
+    public void RefreshUserGold(int gold) {
+        showGold = gold;
         userGoldLabel.text = showGold.ToString() ;
     }
 }

@@ -78,8 +78,8 @@ public class WenXingPanel : MonoBehaviour {
         carLevelGameObject.SetActive(false);
     }
 
-    public void ShowNewCar(byte temp) {
-        newCarIndex = temp;
+    public void ShowNewCar(byte carIndex) {
+        newCarIndex = carIndex;
         InitPanel();
         newCarGameObject.SetActive(true);
         gameObject.SetActive(true);
@@ -87,8 +87,8 @@ public class WenXingPanel : MonoBehaviour {
         LobbyScene.Instance.selectLevelPanel.selectRoot.SetActive(false);
     }
 
-    public void ShowCarLevel(byte temp) {
-        carLevel = temp;
+    public void ShowCarLevel(byte level) {
+        carLevel = level;
         InitPanel();
         carLevelGameObject.SetActive(true);
         gameObject.SetActive(true);

@@ -11,27 +11,24 @@ public class clCarData
 	public float lostSpeed;//速度衰减
 	public float clothDegree;
 	public float lostClothDegree;
-	public float rotateAngle;
+	public float maxSpeed;
 
-	public float specialValue;//特殊属性的增加值
+	public float speedAdd;//加速性能
 	public enCarSpecialType specialType;
 	public int price;
 
 	public enCarQualityType quality;//梯队
 
-	/// <summary>
-	/// The byte grade is stored as carLevel and starLevel as quality.
-	/// </summary>
-	public clCarData (byte grade, float runTorque, float lostSpeed,float clothDegree,float rotateAngle,float specialValue, enCarSpecialType specialType, enCarQualityType starLevel,int price)
+	public clCarData (byte carLevel, float runTorque, float lostSpeed,float clothDegree,float maxSpeed,float speedAdd, enCarSpecialType specialType, enCarQualityType quality,int price)
 	{
-		this.carLevel = grade;
+		this.carLevel = carLevel;
 		this.runTorque = runTorque;
 		this.lostSpeed = lostSpeed;
 		this.clothDegree = clothDegree;
-		this.rotateAngle = rotateAngle;
-		this.specialValue = specialValue;
+		this.maxSpeed = maxSpeed;
+		this.speedAdd = speedAdd;
 		this.specialType = specialType;
-		this.quality = starLevel;
+		this.quality = quality;
 		this.price = price;
 		// lostClothDegree is (10^clothDegree)^1.001, the threshold GetCarRotate compares speed
 		// against; clothDegree 1 gives about 10.02.

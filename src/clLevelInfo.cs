@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class clLevelInfo
 {
-	public byte levelStar;
+	public byte level;
 	
 	/// <summary>
 	/// Keyed by star count 1 to 3; values are byte seconds, so at most 255.
@@ -18,11 +18,11 @@ public class clLevelInfo
 	public byte levelGold;
 	
 	/// <summary>
-	/// Star keys are 1 to 3 in both dictionaries; the first argument is stored as levelStar.
+	/// Star keys are 1 to 3 in both dictionaries.
 	/// </summary>
 	public clLevelInfo (byte level, byte oneStarTime, byte twoStarTime, byte threeStarTime, int oneStarGold, int twoStarGold, int threeStarGold, byte goldLevel, byte roadLevel)
 	{
-		this.levelStar = level;
+		this.level = level;
 
 		this.levelTimeList.Add (1,oneStarTime);
 		this.levelTimeList.Add (2,twoStarTime);

@@ -41,11 +41,11 @@ public static class Analytics
 
 public static class GA
 {
-    static string N(double d) => d.ToString(CultureInfo.InvariantCulture);
+    static string Invariant(double d) => d.ToString(CultureInfo.InvariantCulture);
 
     public static void StartLevel(string level) => Analytics.Send("StartLevel " + level);
     public static void FinishLevel(string level) => Analytics.Send("FinishLevel " + level);
     public static void FailLevel(string level) => Analytics.Send("FailLevel " + level);
-    public static void Use(string item, int amount, double price) => Analytics.Send("Use " + item + " " + amount + " " + N(price));
-    public static void Buy(string item, int amount, double price) => Analytics.Send("Buy " + item + " " + amount + " " + N(price));
+    public static void Use(string item, int amount, double price) => Analytics.Send("Use " + item + " " + amount + " " + Invariant(price));
+    public static void Buy(string item, int amount, double price) => Analytics.Send("Buy " + item + " " + amount + " " + Invariant(price));
 }
