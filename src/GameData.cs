@@ -758,7 +758,6 @@ public class GameData {
 	public static void NumberSprite(List<UISprite> sprites,string prefix,float number,bool center = false)
 	{
 		char[] chars = CommonMethod.NumberToSingleChar(number);
-		string spriteName  = string.Empty;
 		for (byte index = 0; index < chars.Length; ++index)
 		{
 			string ch = chars[chars.Length - 1 - index].ToString();
@@ -768,10 +767,9 @@ public class GameData {
 			} else {
 				name  = prefix + ch;
 			}
-			spriteName = name;
 			if (index < sprites.Count)
 			{
-				sprites[index].spriteName = spriteName;
+				sprites[index].spriteName = name;
 				sprites[index].gameObject.SetActive(true);
 			}
 		}
@@ -790,7 +788,6 @@ public class GameData {
 	public static void NumberSprite(List<UISprite> sprites,string prefix,string number ,bool center = false )
 	{		
 		char[] chars = number.ToCharArray();
-		string spriteName  = string.Empty;
 		for (byte i = 0; i < chars.Length; ++i)
 		{
 			string ch = chars[chars.Length - 1 - i].ToString();
@@ -800,10 +797,9 @@ public class GameData {
 			} else {
 				name  = prefix + ch;
 			}
-			spriteName = name;
 			if (i < sprites.Count)
 			{
-				sprites[i].spriteName = spriteName;
+				sprites[i].spriteName = name;
 				sprites[i].gameObject.SetActive(true);
 			}
 		}

@@ -35,7 +35,7 @@ public class LoadPanel : MonoBehaviour
 		int random = CommonMethod.RandomInt (0, promptItems.loadPromptList.Count-1);
 		for(int i = 0 ;i <promptItems.loadPromptList.Count;i++)
 		{
-			promptItems.loadPromptList[i].SetActive(i == random ?true :false);
+			promptItems.loadPromptList[i].SetActive(i == random);
 		}
 		// Depth 99 keeps the loading UI camera drawn above the scene being loaded.
 		uiCamera.depth = 99;

@@ -58,7 +58,7 @@ public class ManXingPanel : MonoBehaviour
         byte startLevel = (byte)((index - 1) * 4 + 1);
         byte endLevel = (byte)(startLevel + 4 - 1);
 
-        run2CountLabel.text = "x" + (byte)4;
+        run2CountLabel.text = "x" + 4;
         goldCountLabel.text = "x" + GetGoldCount(startLevel, endLevel);
 
         if (GameData.manXingList.Contains(index))
@@ -107,7 +107,7 @@ public class ManXingPanel : MonoBehaviour
         for (byte i = startIndex; i <= endIndex; i++)
         {
             // The reward is the sum of each level's levelGoldList entry at key 2.
-            gold += GameData.levelInfos[i].levelGoldList[(byte)2];
+            gold += GameData.levelInfos[i].levelGoldList[2];
         }
         return gold;
     }

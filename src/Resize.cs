@@ -47,7 +47,7 @@ public class Resize : MonoBehaviour
 		if (setCamera != null && setCamera.isOrthoGraphic == false)
 		{
 			//把FOV转换成弧度
-			float ScreenRatio =  (float)(manualWidth * Screen.height) / (float)(Screen.width * manualHeight);
+			float ScreenRatio =  (float)(manualWidth * Screen.height) / (Screen.width * manualHeight);
 			float HalfHeight = Mathf.Tan(Mathf.PI * currentFOV / 2.0f / 180.0f);
 			float HalfWidth = HalfHeight * ScreenRatio;
 			//实际的FOV

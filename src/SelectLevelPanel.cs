@@ -105,7 +105,7 @@ public class SelectLevelPanel : MonoBehaviour {
 
         for (byte i = 1; i <= PageNumber; i++) {
             // ShowPanel returns true when it displayed something, which ends the check.
-            if (LobbyScene.Instance.manXingPanel.ShowPanel((byte)i, true)) {
+            if (LobbyScene.Instance.manXingPanel.ShowPanel(i, true)) {
                 return;
             }
         }

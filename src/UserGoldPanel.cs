@@ -38,7 +38,7 @@ public class UserGoldPanel : MonoBehaviour {
         goldSpriteList.Clear();
 
 
-        addGold = (int)Mathf.Ceil((float)gold / (float)goldNum);
+        addGold = (int)Mathf.Ceil((float)gold / goldNum);
 
         for (byte i = 0; i < goldNum; i++) {
             StartCoroutine(CreateGoldSprite(i));
