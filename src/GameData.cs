@@ -632,7 +632,7 @@ public class GameData {
 		for (byte car = 0;car<carDatas.Count;++car)
 		{
 			carLevels.Add(car, new List<byte>());
-			for (byte level = 1; level <= 200; ++level)
+			for (byte level = 1; level <= maxLevel; ++level)
 			{
 				if (PlayerPrefs.HasKey(carLevelInfosKey + car + "-" + level))
 				{
@@ -737,17 +737,17 @@ public class GameData {
 	/// </summary>
 	public static void CheckPageRandomGoldCount(byte level)
 	{
-		byte page = (byte)( ((level - 1 ) / 4 ) * 4 + 1 );
-		for (byte i = page; i < page + 4; ++i)
+		byte page = (byte)( ((level - 1 ) / pageLevelCount ) * pageLevelCount + 1 );
+		for (byte i = page; i < page + pageLevelCount; ++i)
 		{
 			if (i >= CurrentLevel) { return; }
 			if (userLevelStars[i] != 3) { return; }
 		}
-		for (byte i = page; i < page + 4; ++i)
+		for (byte i = page; i < page + pageLevelCount; ++i)
 		{
 			if (GetRandomGoldCount(i) != 0) { return; }
 		}
-		for (byte i = page; i < page + 4; ++i)
+		for (byte i = page; i < page + pageLevelCount; ++i)
 		{
 			SetRandomGoldCount(i,(byte)(GetRandomGoldCount(i) + 1));
 		}
@@ -826,7 +826,7 @@ public class GameData {
 	public static void ClearGameData()
 	{
 		/// 清除解锁关卡
-		for (byte i = 1; i <= 200; ++i)
+		for (byte i = 1; i <= maxLevel; ++i)
 		{
 			PlayerPrefs.DeleteKey (userLevelsKey + i);
 		}
@@ -847,7 +847,7 @@ public class GameData {
 		/// 每辆车解锁的关卡
 		for (byte car = 0; car < carDatas.Count; ++car)
 		{
-			for (byte level = 1; level <= 200; ++level)
+			for (byte level = 1; level <= maxLevel; ++level)
 			{
 				PlayerPrefs.DeleteKey(carLevelInfosKey + car + "-" + level);
 			}

@@ -55,8 +55,8 @@ public class ManXingPanel : MonoBehaviour
         getManXingListener.gameObject.SetActive(false);
 
         // Block index is 1-based: block 1 covers levels 1-4, block 3 covers levels 9-12.
-        byte startLevel = (byte)((index - 1) * 4 + 1);
-        byte endLevel = (byte)(startLevel + 4 - 1);
+        byte startLevel = (byte)((index - 1) * GameData.pageLevelCount + 1);
+        byte endLevel = (byte)(startLevel + GameData.pageLevelCount - 1);
 
         run2CountLabel.text = "x" + 4;
         goldCountLabel.text = "x" + GetGoldCount(startLevel, endLevel);

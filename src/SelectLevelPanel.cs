@@ -50,11 +50,11 @@ public class SelectLevelPanel : MonoBehaviour {
     }
     void OnEnable() {
         // The page that holds CurrentLevel. For example, level 9 gives 8/4+1 = 3.
-        byte pageNum = (byte)((GameData.CurrentLevel - 1) / 4 + 1);
+        byte pageNum = (byte)((GameData.CurrentLevel - 1) / GameData.pageLevelCount + 1);
         // Keep the player's page unless none is set or it lies beyond the unlocked page.
         if (GameData.pageIndex == 0 || GameData.pageIndex > pageNum) {
             // Past level 200, pageNum would exceed the 50 pages, so the last page is used.
-            if (GameData.CurrentLevel > 200) {
+            if (GameData.CurrentLevel > GameData.maxLevel) {
                 GameData.pageIndex = (byte)PageNumber;
             } else {
                 GameData.pageIndex = pageNum;
@@ -179,8 +179,8 @@ public class SelectLevelPanel : MonoBehaviour {
         levelList.Clear();
 
         // Page 3 gives initNum 8, so it shows levels 9 to 12.
-        byte initNum = (byte)((page - 1) * 4);
-        for (byte i = 1; i <= 4; i++) {
+        byte initNum = (byte)((page - 1) * GameData.pageLevelCount);
+        for (byte i = 1; i <= GameData.pageLevelCount; i++) {
             GameObject goLevel = NGUITools.AddChild(levelInitTransform.gameObject, preLevel);
             goLevel.transform.localPosition = new Vector3(xdif + (i - 1) * xWitdh, 0, 0);
             LevelItem levelItem = goLevel.GetComponent<LevelItem>();

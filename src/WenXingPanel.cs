@@ -57,7 +57,7 @@ public class WenXingPanel : MonoBehaviour {
     #region CarLevel
     void OnCarLevelOKClick(GameObject temp) {
         // Open the page holding carLevel (e.g. level 10 is on page 3) and make that level blink.
-        GameData.pageIndex = (byte)((carLevel - 1) / 4 + 1);
+        GameData.pageIndex = (byte)((carLevel - 1) / GameData.pageLevelCount + 1);
         LobbyScene.Instance.selectLevelPanel.ShowLevelPage(GameData.pageIndex, carLevel);
         OnNewCarNoClick(null);
     }
