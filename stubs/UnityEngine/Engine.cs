@@ -427,7 +427,6 @@ public static class Engine
             var p = pending[0];
             pending.RemoveAt(0);
             Build(p.Key);
-            p.Value.progress = 1;
             p.Value.isDone = true;
         }
     }
@@ -512,7 +511,6 @@ public class AsyncOperation
     }
 
     public bool isDone { get; internal set; }
-    public float progress { get; internal set; }
 }
 
 public static class Time
@@ -539,7 +537,7 @@ public static class Application
 public static class Resources
 {
     public static Object Load(string path) => Engine.LoadResource(path);
-    public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true, progress = 1 };
+    public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true };
 }
 
 public enum KeyCode

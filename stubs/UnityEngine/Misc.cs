@@ -71,7 +71,6 @@ public static class PlayerPrefs
     public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
     public static bool HasKey(string key) => Store.ContainsKey(key);
     public static void DeleteKey(string key) => Store.Remove(key);
-    public static void DeleteAll() => Store.Clear();
 }
 
 public class Rigidbody : Component

@@ -199,8 +199,6 @@ public sealed class GameObject : Object
         return default(T);
     }
 
-    public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
-
     // host/test: calls the named method (any access) on every script of this object, with value
     // when it takes one parameter; how a test delivers OnCollisionEnter / OnTriggerEnter.
     public void SendMessage(string methodName, object value = null)
@@ -263,7 +261,6 @@ public class MonoBehaviour : Behaviour
     public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
     public void StopAllCoroutines() => Engine.StopCoroutines(this);
     public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate, true);
-    public void CancelInvoke() => Engine.CancelInvokes(this, null);
     public void CancelInvoke(string methodName) => Engine.CancelInvokes(this, methodName);
 }
 
@@ -340,7 +337,6 @@ public class Transform : Component
     public Quaternion rotation
     {
         get { return parentField is null ? localRotation : parentField.rotation * localRotation; }
-        set { localRotation = parentField is null ? value : Quaternion.Inverse(parentField.rotation) * value; }
     }
 
     public Vector3 up => rotation * Vector3.up;
